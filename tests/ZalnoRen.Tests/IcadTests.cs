@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 
 using CefSharp;
@@ -47,7 +46,8 @@ namespace ZalnoRen.Tests
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
             {
-                List<Form> forms = Application.OpenForms.Cast<Form>().ToList();
+                // A form that was answered keeps its place until its modal loop ends.
+                List<Form> forms = Application.OpenForms.Cast<Form>().Where(f => f.DialogResult == DialogResult.None).ToList();
                 Form browser = forms.FirstOrDefault(f => f.Text == "Connector Browser");
                 IcadCredentials dialog = forms.OfType<IcadCredentials>().FirstOrDefault();
                 Form box = forms.FirstOrDefault(f => f != browser && f != dialog && !(f is MainForm));
@@ -173,7 +173,7 @@ namespace ZalnoRen.Tests
         }
 
         [Fact]
-        public async Task Template_values_reach_the_page_unchanged()
+        public void Template_values_reach_the_page_unchanged()
         {
             string value = "a\"b'c\\d\r\ne`${x}</script>";
             ChromiumWebBrowser browser = new ChromiumWebBrowser("_blank");
@@ -181,7 +181,11 @@ namespace ZalnoRen.Tests
             StringWriter output = new StringWriter();
             TextWriter console = Console.Out;
             Console.SetOut(output);
-            JavascriptResponse response = await browser.GetBrowser().MainFrame.EvaluateScriptAsync(template + "search(1); search(3); fill(7);");
+            // Waited for here, as ICAD does: an await would resume through the browser control's
+            // WinForms context, which no message loop runs in this test.
+#pragma warning disable xUnit1031
+            JavascriptResponse response = browser.GetBrowser().MainFrame.EvaluateScriptAsync(template + "search(1); search(3); fill(7);").Result;
+#pragma warning restore xUnit1031
             Console.SetOut(console);
             Assert.True(response.Success, response.Message);
             Assert.Contains("set #password = " + value + Environment.NewLine, output.ToString());
