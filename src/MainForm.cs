@@ -39,7 +39,7 @@ namespace ZalnoRen
             details.Click += (sender, e) =>
             {
                 log.Visible = !log.Visible;
-                setTexts();
+                setDetailsText();
             };
             setTexts();
         }
@@ -47,6 +47,11 @@ namespace ZalnoRen
         private void setTexts()
         {
             showMain(i18n(Lang.READY), Color.DarkGreen);
+            setDetailsText();
+        }
+
+        private void setDetailsText()
+        {
             details.Text = i18n(log.Visible ? Lang.HIDE_DETAILS : Lang.SHOW_DETAILS);
         }
 
