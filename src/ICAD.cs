@@ -103,8 +103,10 @@ namespace ZalnoRen
             toto.BringToFront();
             toto.Activate();
             if(toto.ShowDialog() == DialogResult.OK) {
+                toto.Dispose();
                 ZalnoRen.Properties.Settings.Default.Save();
             } else {
+                toto.Dispose();
                 MessageBox.Show("La recherche a été annulée.", "Erreur");
                 return;
             }
@@ -193,16 +195,19 @@ namespace ZalnoRen
                 }
                 Program.sMainForm.showMain(MainForm.i18n(Lang.READY), System.Drawing.Color.DarkGreen);
                 
-                // Controls must be changed on the UI thread, so this goes through Invoke.
-                f.Invoke((MethodInvoker)delegate ()
+                // Controls must be changed on the UI thread, so this goes through Invoke on the main
+                // window; a browser window that the user already closed has lost its handle and is
+                // disposed, so nothing is handed over.
+                Program.sMainForm.Invoke((MethodInvoker)delegate ()
                 {
+                    if (f.IsDisposed) return;
                     browser.Enabled = true;
+                    browser.GetBrowser().MainFrame.EvaluateScriptAsync("alert('Vous avez maintenant la main pour continuer');", TimeSpan.FromSeconds(1.5));
                 });
-
-                browser.GetBrowser().MainFrame.EvaluateScriptAsync("alert('Vous avez maintenant la main pour continuer');", TimeSpan.FromSeconds(1.5));
             });
             lol.Start();
             f.ShowDialog();
+            f.Dispose();
         }
 
         public static void icad_search(String iso)
