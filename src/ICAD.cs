@@ -15,7 +15,7 @@ namespace ZalnoRen
         /// Starts a download under the suggested name with the save dialog shown; progress updates
         /// are ignored.
         /// </summary>
-        private class FooDownloadHandler : IDownloadHandler
+        private class DownloadHandler : IDownloadHandler
         {
             string sessionCookie;
             string suggestedFilename;
@@ -123,7 +123,7 @@ namespace ZalnoRen
 
             f.Controls.Add(browser);
 
-            browser.DownloadHandler = (IDownloadHandler)new FooDownloadHandler();
+            browser.DownloadHandler = new DownloadHandler();
 
             // Input is blocked while the script drives the page and re-enabled once the loop ends.
             browser.Enabled = false;
