@@ -97,16 +97,16 @@ namespace ZalnoRen
         /// </summary>
         public static void icad_do(String fcn, String iso, dynamic auto)
         {
-            IcadCredentials toto = new IcadCredentials();
-            toto.TopMost = true;
-            toto.Focus();
-            toto.BringToFront();
-            toto.Activate();
-            if(toto.ShowDialog() == DialogResult.OK) {
-                toto.Dispose();
+            IcadCredentials credentials = new IcadCredentials();
+            credentials.TopMost = true;
+            credentials.Focus();
+            credentials.BringToFront();
+            credentials.Activate();
+            if(credentials.ShowDialog() == DialogResult.OK) {
+                credentials.Dispose();
                 ZalnoRen.Properties.Settings.Default.Save();
             } else {
-                toto.Dispose();
+                credentials.Dispose();
                 MessageBox.Show("La recherche a été annulée.", "Erreur");
                 return;
             }
@@ -127,14 +127,14 @@ namespace ZalnoRen
 
             // Input is blocked while the script drives the page and re-enabled once the loop ends.
             browser.Enabled = false;
-            Thread lol = new Thread(() =>
+            Thread worker = new Thread(() =>
             {
                 // Gives the browser time to start before the first evaluation; the loop also
                 // checks IsBrowserInitialized.
                 Thread.Sleep(2500);
                 String template = ICAD.get_filled_template(iso, ZalnoRen.Properties.Settings.Default.Number.ToString(), ZalnoRen.Properties.Settings.Default.Random, auto);
                 String result = "0";
-                int state = 0;
+                int unchangedPasses = 0;
                 // Step protocol: the page function fcn receives the last result and returns the
                 // next state. "1000" means done.
                 while (result != "1000")
@@ -172,14 +172,14 @@ namespace ZalnoRen
                     // at 2 s per pass), which is reported as an error.
                     if (result == prevResult)
                     {
-                        if (++state == 4)
+                        if (++unchangedPasses == 4)
                         {
                             break;
                         }
                     }
                     else
                     {
-                        state = 0;
+                        unchangedPasses = 0;
                     }
 
                     Thread.Sleep(2000);
@@ -205,7 +205,7 @@ namespace ZalnoRen
                     browser.GetBrowser().MainFrame.EvaluateScriptAsync("alert('Vous avez maintenant la main pour continuer');", TimeSpan.FromSeconds(1.5));
                 });
             });
-            lol.Start();
+            worker.Start();
             f.ShowDialog();
             f.Dispose();
         }
